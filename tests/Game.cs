@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using CacingBesarAlaska;
 using UnityEngine;
 using Xunit;
@@ -16,6 +17,7 @@ public abstract class Game
     {
         Environment.SetEnvironmentVariable("CACING_DATA", data);
         UnityEngine.Random.InitState(7);
+        Persistence.fish.Value = Persistence.topScore.Value = Persistence.health.Value = Persistence.speed.Value = Persistence.hungry.Value = 0;
     }
 
     protected static string Output(Action action)
@@ -39,6 +41,18 @@ public abstract class Game
     protected static Snake Snake => Snake.Instance;
 
     protected static Transform Head => CacingFaceView.Instance.transform;
+
+    // The active objects of a pool, such as Fish or Explosion.
+    protected static T[] Pool<T>(Component pool) => Enumerable.Range(0, pool.transform.childCount)
+        .Select(i => pool.transform.GetChild(i)).Where(t => t.gameObject.activeInHierarchy).Select(t => t.GetComponent<T>()).ToArray();
+
+    // Puts the head, standing still, where the other thing is, so that they touch on the next frame.
+    protected static string Touch(Transform other)
+    {
+        Head.GetComponent<Rigidbody>().velocity = Vector3.zero;
+        Head.position = other.position;
+        return Run("wait 0.02");
+    }
 
     // Starts "Main Game" and waits for the hatch.
     protected static void Hatched()
