@@ -9,7 +9,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Runs the program in this process as its start does, with a data folder of the test's own.
-public abstract class Game
+public abstract class Game : IDisposable
 {
     protected readonly string data = Directory.CreateTempSubdirectory("cacing").FullName;
 
@@ -19,6 +19,8 @@ public abstract class Game
         UnityEngine.Random.InitState(7);
         Persistence.fish.Value = Persistence.topScore.Value = Persistence.health.Value = Persistence.speed.Value = Persistence.hungry.Value = 0;
     }
+
+    public void Dispose() => Directory.Delete(data, true);
 
     protected static string Output(Action action)
     {
