@@ -142,7 +142,7 @@ public static class Scenes
         Add<TransitionAd>("Transition Ad");
 
         // The rig follows the head; the camera under it shakes.
-        Transform cam = Object("Camera Rig", null, 0, 0.5f).transform;
+        Transform cam = Object("Camera Rig").transform;
         cam.localPosition = new Vector3(0, 0.5f, -10);
         Add<EarthquakeManager>("Camera", cam);
         Add<Analog>("Analog");
