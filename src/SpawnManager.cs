@@ -25,7 +25,17 @@ namespace CacingBesarAlaska
             Spawn(0);
         }
 
-        void Update()
+        void OnEnable()
+        {
+            UpdateManager.OnUpdate += UpdateFunc;
+        }
+
+        void OnDisable()
+        {
+            UpdateManager.OnUpdate -= UpdateFunc;
+        }
+
+        void UpdateFunc()
         {
             int stretch = Mathf.RoundToInt((CacingFaceView.Instance.transform.position.x - transform.position.x) / limit);
 

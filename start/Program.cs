@@ -11,6 +11,8 @@ using UnityEngine.UI;
 public static class Program
 {
     private static Analog heldAnalog;
+    private static GameObject pressed;
+    private static bool over;
 
     public static void Main(string[] args)
     {
@@ -40,7 +42,7 @@ public static class Program
             }
             catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException)
             {
-                Console.WriteLine("Commands: click NAME, stick X Y, wait SECONDS, show, quit");
+                Console.WriteLine("Commands: click NAME, press NAME, leave, enter, release, stick X Y, wait SECONDS, show, quit");
             }
             Engine.LoadPending();
         }
@@ -50,7 +52,11 @@ public static class Program
     {
         switch (words[0])
         {
-            case "click": Click(words[1]); break;
+            case "click": if (Press(words[1])) Release(); break;
+            case "press": Press(words[1]); break;
+            case "leave": Over(false); break;
+            case "enter": Over(true); break;
+            case "release": Release(); break;
             case "stick": Stick(Number(words[1]), Number(words[2])); break;
             case "wait": Engine.Run(Number(words[1])); break;
             case "show": Show(); break;
@@ -60,19 +66,48 @@ public static class Program
 
     private static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
 
-    // Pointer down, pointer up and click, through the handlers of the active button of that name.
-    private static void Click(string name)
+    // Pointer down on the active button of that name; the pointer is then over it.
+    private static bool Press(string name)
     {
         GameObject button = GameObject.Find(name);
         if (button == null || button.GetComponent<Button>() == null)
         {
             Console.WriteLine("No active button " + name);
+            return false;
+        }
+        pressed = button;
+        over = true;
+        foreach (IPointerDownHandler handler in button.GetComponents<IPointerDownHandler>()) handler.OnPointerDown(new PointerEventData());
+        return true;
+    }
+
+    // Pointer exit from the pressed button, or pointer enter on it again.
+    private static void Over(bool enter)
+    {
+        if (pressed == null)
+        {
+            Console.WriteLine("No pressed button");
             return;
         }
+        over = enter;
         PointerEventData data = new PointerEventData();
-        foreach (IPointerDownHandler handler in button.GetComponents<IPointerDownHandler>()) handler.OnPointerDown(data);
+        if (enter) foreach (IPointerEnterHandler handler in pressed.GetComponents<IPointerEnterHandler>()) handler.OnPointerEnter(data);
+        else foreach (IPointerExitHandler handler in pressed.GetComponents<IPointerExitHandler>()) handler.OnPointerExit(data);
+    }
+
+    // Pointer up on the pressed button, and the click only when the pointer is over it, as Unity sends it.
+    private static void Release()
+    {
+        if (pressed == null)
+        {
+            Console.WriteLine("No pressed button");
+            return;
+        }
+        GameObject button = pressed;
+        pressed = null;
+        PointerEventData data = new PointerEventData();
         foreach (IPointerUpHandler handler in button.GetComponents<IPointerUpHandler>()) handler.OnPointerUp(data);
-        foreach (IPointerClickHandler handler in button.GetComponents<IPointerClickHandler>()) handler.OnPointerClick(data);
+        if (over) foreach (IPointerClickHandler handler in button.GetComponents<IPointerClickHandler>()) handler.OnPointerClick(data);
     }
 
     // Holds the joystick at x, y of its radius; 0 0 lets go.

@@ -78,8 +78,12 @@ public class EatingTests : Game
     public void TanksFaceTheWormFireShellsAndCountWhenEaten()
     {
         Hatched();
-        while (Pool<TankPrefab>(Tank.Instance).Length == 0) Tank.Instance.InstantiateTank(Head.position.x + 8, 1);
+        while (Pool<TankPrefab>(Tank.Instance).Length == 0) Tank.Instance.InstantiateTank(Head.position.x, 1);
         TankPrefab tank = Pool<TankPrefab>(Tank.Instance)[0];
+        tank.transform.position = new Vector3(Head.position.x - 8, tank.transform.position.y, 0);
+        Run("wait 0.02");
+        Assert.Equal(-1, tank.transform.localScale.x);
+        tank.transform.position = new Vector3(Head.position.x + 8, tank.transform.position.y, 0);
         Run("wait 0.02");
         Assert.Equal(1, tank.transform.localScale.x);
         string output = Run("wait 2");

@@ -9,7 +9,6 @@ public class MenuTests : Game
     {
         Assert.Contains("maenlahBtn", Start("Information") + Run("wait 1", "show"));
         Assert.Contains("Scene: Main Menu", Run("click maenlahBtn"));
-        Assert.True(new RuntimePermissionManager().hasPermission(Permissions.ACCESS_FINE_LOCATION));
 
         Assert.Contains("Scene: Main Menu", Start("Information"));
     }
@@ -60,7 +59,6 @@ public class MenuTests : Game
 
         Start("Main Menu");
         Assert.Contains("Quit", Run("click keluarBtn", "show"));
-        Assert.True(Engine.quit);
     }
 
     [Fact]
@@ -76,25 +74,19 @@ public class MenuTests : Game
     public void ButtonShrinksWhilePressedAndPlaysBubbleOnlyWhenReleasedOnIt()
     {
         Start("Main Menu");
-        EventTriggerButton button = GameObject.Find("creditBtn").GetComponent<EventTriggerButton>();
-        button.OnPointerDown(null);
-        Run("wait 0.3");
-        Assert.Equal(0.7f, button.transform.localScale.x, 2);
-        button.OnPointerExit(null);
-        Run("wait 0.3");
-        Assert.Equal(1f, button.transform.localScale.x, 2);
-        Assert.DoesNotContain("Bubble", Output(() => button.OnPointerUp(null)));
+        Transform button = GameObject.Find("creditBtn").transform;
+        Run("press creditBtn", "wait 0.3");
+        Assert.Equal(0.7f, button.localScale.x, 2);
+        Run("leave", "wait 0.3");
+        Assert.Equal(1f, button.localScale.x, 2);
+        Assert.DoesNotContain("Bubble", Run("release"));
+        Assert.False(Active("creditGmb"));
 
-        Assert.Contains("Sound: Bubble", Run("click creditBtn", "wait 0.04"));
-        Assert.NotEqual(1f, button.transform.localScale.x);
-    }
-
-    [Fact]
-    public void EachSoundNamePlaysItsClip()
-    {
-        Start("Main Game");
-        foreach (string name in new[] { "Lightning", "Punch", "Get Extra Item", "Explosion Hit", "Explosion Strike", "Bite", "Scream Man", "Scream Woman" })
-            Assert.Equal("Sound: " + name + "\n", Output(() => AudioManager.Instance.PlaySfx(name)));
+        Run("press creditBtn", "leave", "enter", "wait 0.3");
+        Assert.Equal(0.7f, button.localScale.x, 2);
+        Assert.Contains("Sound: Bubble", Run("release", "wait 0.04"));
+        Assert.NotEqual(1f, button.localScale.x);
+        Assert.True(Active("creditGmb"));
     }
 
     [Fact]

@@ -113,14 +113,15 @@ public class WormTests : Game
         Assert.False(Active("comboTxt"));
         Snake.combo.Value = 2;
         Assert.Equal("2 COMBRO", Text("comboTxt"));
-        Run("wait 2.9");
+        Run("wait 1.5");
+        Snake.combo.Value = 3;
+        Run("wait 1.6");
         Assert.True(Active("comboTxt"));
-        Run("wait 0.2");
+        Run("wait 1.5");
         Assert.False(Active("comboTxt"));
 
         Assert.Contains("Sound: Lightning", Output(() => Snake.combo.Value = 5));
         Assert.True(Active("Ngamukjir"));
-        Snake.combo.Value = 6;
         Run("wait 1.6");
         Assert.False(Active("Ngamukjir"));
     }
