@@ -54,9 +54,9 @@ public static class Program
         {
             case "click": if (Press(words[1])) Release(); break;
             case "press": Press(words[1]); break;
-            case "leave": Over(false); break;
-            case "enter": Over(true); break;
-            case "release": Release(); break;
+            case "leave": if (Pressed()) Over(false); break;
+            case "enter": if (Pressed()) Over(true); break;
+            case "release": if (Pressed()) Release(); break;
             case "stick": Stick(Number(words[1]), Number(words[2])); break;
             case "wait": Engine.Run(Number(words[1])); break;
             case "show": Show(); break;
@@ -81,14 +81,16 @@ public static class Program
         return true;
     }
 
+    // Whether a button is pressed; says so when none is.
+    private static bool Pressed()
+    {
+        if (pressed == null) Console.WriteLine("No pressed button");
+        return pressed != null;
+    }
+
     // Pointer exit from the pressed button, or pointer enter on it again.
     private static void Over(bool enter)
     {
-        if (pressed == null)
-        {
-            Console.WriteLine("No pressed button");
-            return;
-        }
         over = enter;
         PointerEventData data = new PointerEventData();
         if (enter) foreach (IPointerEnterHandler handler in pressed.GetComponents<IPointerEnterHandler>()) handler.OnPointerEnter(data);
@@ -98,11 +100,6 @@ public static class Program
     // Pointer up on the pressed button, and the click only when the pointer is over it, as Unity sends it.
     private static void Release()
     {
-        if (pressed == null)
-        {
-            Console.WriteLine("No pressed button");
-            return;
-        }
         GameObject button = pressed;
         pressed = null;
         PointerEventData data = new PointerEventData();
