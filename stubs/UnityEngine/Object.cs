@@ -145,7 +145,8 @@ namespace UnityEngine
                 Debug.Log("Coroutine couldn't be started because " + name + " is inactive");
                 return null;
             }
-            Coroutine coroutine = new Coroutine(this, routine);
+            Coroutine coroutine = new Coroutine(routine);
+            coroutines.RemoveAll(c => c.done);
             coroutines.Add(coroutine);
             Engine.coroutines.Add(coroutine);
             coroutine.Step();
@@ -161,13 +162,11 @@ namespace UnityEngine
     public sealed class Coroutine
     {
         private readonly IEnumerator routine;
-        internal readonly MonoBehaviour owner;
         internal double wake;
         internal bool done;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
+        internal Coroutine(IEnumerator routine)
         {
-            this.owner = owner;
             this.routine = routine;
         }
 
