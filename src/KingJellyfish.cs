@@ -135,6 +135,10 @@ namespace CacingBesarAlaska
                         bodySprRen.sprite = bodySpr[2];
                         break;
                     case 0:
+                        // As in UpdateFunc, the strike may be under way when it leaves play.
+                        Electric1SprRen.gameObject.SetActive(false);
+                        Electric2SprRen.gameObject.SetActive(false);
+                        trigger.SetActive(false);
                         gameObject.SetActive(false);
                         Snake.Instance.AddItemCount(4);
                         break;

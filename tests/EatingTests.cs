@@ -133,6 +133,33 @@ public class EatingTests : Game
     }
 
     [Fact]
+    public void KingJellyfishEndedMidStrikeComesBackWithoutItsLightning()
+    {
+        Hatched();
+        KingJellyfish jellyfish = UnityEngine.Object.FindObjectOfType<SpawnManager>().kingJellyfish;
+        string output = "";
+        while (!output.Contains("Sound: Lightning")) output += Run("wait 0.02");
+        for (int hit = 0; hit < 3; hit++)
+        {
+            Touch(jellyfish.transform);
+            Head.position += new Vector3(5, 0, 0);
+            Run("wait 0.02");
+        }
+        Assert.False(jellyfish.gameObject.activeInHierarchy);
+        Run("wait 1");
+
+        // The next stretch calls it up again.
+        Head.position = new Vector3(20, -2.5f, 0);
+        Run("wait 0.02");
+        Assert.True(jellyfish.gameObject.activeInHierarchy);
+        int health = Snake.health.Value;
+        Head.position = new Vector3(jellyfish.transform.position.x, -2.5f, 0);
+        Run("wait 0.02");
+        Assert.Equal(health, Snake.health.Value);
+        Assert.False(Active("Electric1") || Active("Electric2"));
+    }
+
+    [Fact]
     public void ExtraItemsHealSpeedUpAndShield()
     {
         Hatched();
